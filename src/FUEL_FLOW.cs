@@ -34,14 +34,12 @@ public class FUEL_FLOW : MonoBehaviour
     {
         fflow = simFuelConsump.flowRate_kg_per_hour * convFactor;
         targetAngle = getDataFromTable(fflow, dataTable);
+            if (isReverse) { targetAngle = -targetAngle; }
     }
 
     void FixedUpdate()
     {
         angle = Mathf.LerpAngle(angle, targetAngle, Time.deltaTime);
-            // This flips the smoothed angle itself on every step, so with isReverse set the value
-            // changes sign each fixed step.
-            if (isReverse) { angle = -angle; }
 
         switch (RotateAxis)
         {

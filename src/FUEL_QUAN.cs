@@ -37,14 +37,12 @@ public class FUEL_QUAN : MonoBehaviour
         fuel_quantity_kg = simFuelConsump.currentIntFuel * simFuelConsump.fuelDensity * GlobalDifficulty.fuelConsumptionScale;
         fuel_quantity = fuel_quantity_kg * convFactor;
         targetAngle = getDataFromTable(fuel_quantity, dataTable);
+            if (isReverse) { targetAngle = -targetAngle; }
     }
 
     void FixedUpdate()
     {
         angle = Mathf.LerpAngle(angle, targetAngle, Time.deltaTime);
-            // Negating the stored smoothed angle flips its sign on each fixed step while isReverse
-            // is set.
-            if (isReverse) { angle = -angle; }
 
         switch (RotateAxis)
         {
