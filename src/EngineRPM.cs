@@ -33,8 +33,7 @@ public class EngineRPM : MonoBehaviour
 	{
 		if (!debug) { speed = engine.engineRPM; }
 		// The scale is applied after the debug override, so a debug value is also multiplied.
-		speed = RPM_multiply * speed;
-		angle = getSpeedFromTable (speed, speedTable);
+		angle = getSpeedFromTable (RPM_multiply * speed, speedTable);
 		if (isReverse) { angle = -angle; }			
 
 		switch (RotateAxis) {
