@@ -40,9 +40,8 @@ public class CABIN_PRESS : MonoBehaviour
             CockpitAltitude = maintainCockpitAlt;
         }
         // Fraction of outside altitude the cabin is held below. Example: altitude 12000 with the
-        // cap at 9000 gives 0.25; at or below the cap it is 0. At altitude 0 this divides by zero,
-        // giving NaN.
-        pressureDiff = (simAircraft.altitude - CockpitAltitude) / simAircraft.altitude ;
+        // cap at 9000 gives 0.25; at or below the cap it is 0.
+        pressureDiff = (simAircraft.altitude - CockpitAltitude) / Mathf.Max(simAircraft.altitude, maintainCockpitAlt) ;
         // The table is indexed by the capped cabin altitude, not by pressureDiff.
         angle = getDataFromTable(CockpitAltitude, dataTable);
 

@@ -29,7 +29,7 @@ public class CABIN_PRESS_DIFF : MonoBehaviour
 
     void SlowUpdate()
     {
-        // Negative values clamp to 0. A NaN from zero altitude passes through Mathf.Max unchanged.
+        // Negative values clamp to 0.
         // The diff is a 0..1 fraction, so UnitPerDash must be sized to match it.
         angle = getDataFromTable(Mathf.Max(cabinPressure.pressureDiff, 0f), dataTable);
             if (isReverse) { angle = -angle; }
