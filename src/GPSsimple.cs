@@ -35,9 +35,8 @@ public class GPSsimple : MonoBehaviour
 		temp.localPosition = Vector3.zero;
 		temp.localEulerAngles = Vector3.zero;
 		
-		// Entry 0 is always replaced by the wpHome object. An empty array or a missing tag throws
-		// here.
-		turnPoints [0] = GameObject.FindGameObjectWithTag ("wpHome").transform;
+		// Entry 0, where there is one, is replaced by the wpHome object. A missing tag throws here.
+		if (turnPoints.Length > 0) { turnPoints [0] = GameObject.FindGameObjectWithTag ("wpHome").transform; }
 	}
 	void SlowUpdate ()
 	{	
