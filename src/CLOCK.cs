@@ -21,8 +21,8 @@ public bool isReverse;
 		// The needle rotations are saved right after this call; the first tick only comes after
 		// one second.
 		InvokeRepeating("SlowUpdate", 1f, 1f);
-		org_min = tMinNeedle.localEulerAngles;
-		org_hour = tHourNeedle.localEulerAngles ;
+		if(tMinNeedle){ org_min = tMinNeedle.localEulerAngles; }
+		if(tHourNeedle){ org_hour = tHourNeedle.localEulerAngles ; }
 	}
 	
 		void SlowUpdate () {
