@@ -62,12 +62,12 @@ public class CABIN_PRESS : MonoBehaviour
     }
     
     /// <summary>
-    /// The parameter named speed here is the cabin altitude. Table entries are UnitPerDash apart
+    /// Table entries, indexed by the cabin altitude, are UnitPerDash apart
     /// and are linearly interpolated between them.
     /// </summary>
-    float getDataFromTable(float speed, float[] data)
+    float getDataFromTable(float value, float[] data)
     {
-        float relative = speed / UnitPerDash;
+        float relative = value / UnitPerDash;
         float index_1 = Mathf.CeilToInt(relative) - 1;
         float index_2 = Mathf.CeilToInt(relative);
 

@@ -51,9 +51,9 @@ public class CABIN_PRESS_DIFF : MonoBehaviour
     /// <summary>
     /// Interpolates between table entries spaced UnitPerDash apart.
     /// </summary>
-    float getDataFromTable(float speed, float[] data)
+    float getDataFromTable(float value, float[] data)
     {
-        float relative = speed / UnitPerDash;
+        float relative = value / UnitPerDash;
         float index_1 = Mathf.CeilToInt(relative) - 1;
         float index_2 = Mathf.CeilToInt(relative);
 

@@ -48,9 +48,9 @@ public class ExhaustTemp : MonoBehaviour
 	/// <summary>
 	/// Linear interpolation between neighbouring table entries.
 	/// </summary>
-	float getTempFromTable (float speed, float[] data)
+	float getTempFromTable (float value, float[] data)
 	{
-		float relative = speed / UnitPerDash;
+		float relative = value / UnitPerDash;
 		float index_1 = Mathf.CeilToInt (relative) - 1;
 		float index_2 = Mathf.CeilToInt (relative);		
 		float y1 = lookUp ((int)index_1, data);

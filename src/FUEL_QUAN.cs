@@ -61,9 +61,9 @@ public class FUEL_QUAN : MonoBehaviour
     /// <summary>
     /// Linear table interpolation with entries UnitPerDash apart.
     /// </summary>
-    float getDataFromTable(float speed, float[] data)
+    float getDataFromTable(float value, float[] data)
     {
-        float relative = speed / UnitPerDash;
+        float relative = value / UnitPerDash;
         float index_1 = Mathf.CeilToInt(relative) - 1;
         float index_2 = Mathf.CeilToInt(relative);
 
