@@ -52,7 +52,7 @@ public class ASI : MonoBehaviour
 	
 	/// <summary>
 	/// Interpolates between table entries that are UnitPerDash apart. Example: speed 250 with
-	/// UnitPerDash 100 gives relative 2.5, entries 1 and 2, and an angle halfway between them.
+	/// UnitPerDash 100 gives relative 2.5, entries 2 and 3, and an angle halfway between them.
 	/// </summary>
 	float getSpeedFromTable (float speed, float[] data)
 	{

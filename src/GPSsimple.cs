@@ -48,8 +48,7 @@ public class GPSsimple : MonoBehaviour
 			trk = trk + 360;
 		}
 		
-		// This check runs after negative values are wrapped, so it is true only when the rounded
-		// track was 359.
+		// This check runs after negative values are wrapped, so it is never true.
 		if (trk == -1) {
 			textTrack.text = "___";
 		} else {
